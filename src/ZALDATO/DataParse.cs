@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace ZALDATO{
+	/// <summary>
+	/// Holds a list of ad ids.
+	/// </summary>
+	public class DataParse{
+		public List<int> adIds;
+	}  
+}
