@@ -29,9 +29,8 @@ public class LaserControl : MonoBehaviour {
         }
         else
         {
-            // On a miss the end point is 500 units along up from the world origin, not from this
-            // object.
-            lr.SetPosition(1, transform.up * 500);
+            // On a miss the line ends 500 units along up from this object.
+            lr.SetPosition(1, transform.position + transform.up * 500);
         }
     }
 }

@@ -119,6 +119,24 @@ public class MenuManager : MonoBehaviour {
         settingPanel.SetActive(false);
         state = StatesMenu.menu;
     }
+    /// <summary>
+    /// The settings switches: each turns its sources off (volume 0) or on (1) and stores 0/1
+    /// under the key CheckSoundandMusic reads.
+    /// </summary>
+    public void ButtonSound()
+    {
+        int on = Managers.Audio.soundSource.volume > 0 ? 0 : 1;
+        Managers.Audio.soundSource.volume = Managers.Audio.soundSource2.volume = on;
+        PlayerPrefs.SetInt("soundSource", on);
+        PlayerPrefs.Save();
+    }
+    public void ButtonMusic()
+    {
+        int on = Managers.Audio.musicSource.volume > 0 ? 0 : 1;
+        Managers.Audio.musicSource.volume = on;
+        PlayerPrefs.SetInt("musicSource", on);
+        PlayerPrefs.Save();
+    }
     //===============
 
     public void ButtonRate()

@@ -113,6 +113,7 @@ namespace ZALDATO{
 			double amount = args.Amount;
 			print("User rewarded with: " + amount.ToString() + " " + type);
 			txtDisplay.text = "User rewarded with: " + amount.ToString() + " ---- " + type;
+			ZALDATOScripts.THIS.PayBonus();
 		}
 	}
 }

@@ -40,7 +40,12 @@ namespace ZALDATO
         /// </summary>
         public static FBLogin GetInstace()
         {
-            if (Instance == null) { Instance = new FBLogin(); }
+            if (Instance == null)
+            {
+                // A MonoBehaviour needs a GameObject to run coroutines; this one is kept across loads.
+                Instance = new GameObject("FBLogin").AddComponent<FBLogin>();
+                DontDestroyOnLoad(Instance.gameObject);
+            }
             return Instance;
         }
 
@@ -274,9 +279,19 @@ namespace ZALDATO
             ));
         }
 
+        /// <summary>
+        /// Downloads the picture on the shared instance; the callback gets null on an error.
+        /// </summary>
         private static void LoadImgFromURL(string imgURL, System.Action<Texture> callback)
         {
+            GetInstace().StartCoroutine(LoadImg(imgURL, callback));
+        }
 
+        static IEnumerator LoadImg(string imgURL, System.Action<Texture> callback)
+        {
+            WWW www = new WWW(imgURL);
+            yield return www;
+            callback(string.IsNullOrEmpty(www.error) ? www.texture : null);
         }
 
         /// <summary>

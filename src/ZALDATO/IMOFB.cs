@@ -60,6 +60,7 @@ namespace ZALDATO
             // runs.
             this.adView = new AdView(fbBannerID, AdSize.BANNER_HEIGHT_50);
             this.adView.Register(this.gameObject);
+            ZALDATOScripts.THIS.fbAdView = this.adView;
 
             // Set delegates to get notified on changes or when the user interacts with the ad.
             this.adView.AdViewDidFailWithError = (delegate (string error)
@@ -147,6 +148,7 @@ namespace ZALDATO
 
             // Ad callbacks are tied to this GameObject, so they stop when it is destroyed.
             this.interstitialAd.Register(this.gameObject);
+            ZALDATOScripts.THIS.fbInterstitialAd = this.interstitialAd;
 
             // Set delegates to get notified on changes or when the user interacts with the ad.
             this.interstitialAd.InterstitialAdDidLoad = (delegate ()

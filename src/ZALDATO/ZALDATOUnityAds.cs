@@ -63,6 +63,7 @@ namespace ZALDATO
             {
                 case ShowResult.Finished:
                     Debug.LogError("Add Bonus Here");
+                    ZALDATOScripts.THIS.PayBonus();
                     break;
                 case ShowResult.Skipped:
 
