@@ -49,6 +49,7 @@ public class GameTests : World
         { RedirectStandardOutput = true, Environment = { ["PLAYERPREFS"] = PlayerPrefs.path } });
         string output = host.StandardOutput.ReadToEnd();
         host.WaitForExit();
+        File.Delete(script);
         Assert.Contains("[firebase] tabButton-Menu-Exit", output);
         Assert.Single(output.Split("== Menu").Skip(1));
         Assert.NotEqual(0, host.ExitCode);
@@ -127,5 +128,147 @@ public class GameTests : World
         Play("click BtnPause", "press GameController ButtonRestart", "wait 0.1");
         Assert.Equal("100", Find<Text>("txtHighScore").text);
         Assert.Equal(0, GameController.gc.score);
+    }
+
+    [Fact]
+    public void PauseFreezesPlayUntilResumedAndRestartLogsPauseReplay()
+    {
+        ToGamePlay();
+        Play("wait 3.3", "click BtnPause");
+        var cells = Cells(Shape);
+        Assert.True(Find("pausePanel").activeSelf);
+        Assert.False(Find("iInGame_UI").activeSelf);
+        Assert.Equal(Status.play, GameController.gc.states);
+        Play("wait 0.4");
+        Assert.Equal(Status.pause, GameController.gc.states);
+        Play("wait 2");
+        Assert.Equal(cells, Cells(Shape));
+        Play("key Escape", "wait 1");
+        Assert.Equal(Status.play, GameController.gc.states);
+        Assert.NotEqual(cells, Cells(Shape));
+        Play("key Escape", "wait 0.4", "press GameController ButtonRestart");
+        Assert.Contains("[firebase] tabButton-GamePlay-Continue", Out);
+        Assert.Contains("[firebase] pause-replay level=1 score=0", Out);
+        Assert.Equal(1, Time.timeScale);
+        Assert.Null(Managers.Game.currentShape);
+    }
+
+    [Fact]
+    public void HomeAndExitButtonsReturnToTheMenuWithTheirEvents()
+    {
+        ToGamePlay();
+        Play("click BtnPause", "press GameController ButtonHome");
+        Assert.Equal("Menu", Application.loadedLevelName);
+        Assert.Equal(1, Time.timeScale);
+        ToGamePlay();
+        Play("click BtnExit");
+        Assert.Equal("Menu", Application.loadedLevelName);
+        Assert.Contains("[firebase] tabButton-GamePlay-Home", Out);
+        Assert.Contains("[firebase] play-close level=1 score=0", Out);
+        Assert.Contains("[facebook] event play-close level=1 score=0", Out);
+    }
+
+    [Fact]
+    public void ANewShapeWithNoRoomEndsTheGameAndEscapeRestarts()
+    {
+        ToGamePlay();
+        Fill(22, 3, 4, 5);
+        Play("wait 3.3");
+        Assert.Equal(Status.gameover, GameController.gc.states);
+        Assert.True(Find("gameOverPanel").activeSelf);
+        Assert.False(Find("iInGame_UI").activeSelf);
+        Assert.False(Managers.Input.isActive || Managers.Game.isGameActive);
+        var cells = Cells(Shape);
+        Play("wait 2");
+        Assert.Equal(cells, Cells(Shape));
+        Play("key Escape");
+        Assert.Contains("[firebase] over-replay level=1 score=0", Out);
+        Assert.Equal(Status.play, GameController.gc.states);
+    }
+
+    [Fact]
+    public void MovesAndTurnsIntoBlocksAreUndone()
+    {
+        ToGamePlay();
+        Play("wait 3.3");
+        Fill(22, 2);
+        Fill(21, 4);
+        var cells = Cells(Shape);
+        Play("key LeftArrow", "key UpArrow");
+        Assert.Equal(cells, Cells(Shape));
+        Assert.Equal(0, Shape.rotation.z, 3);
+    }
+
+    [Fact]
+    public void TwoRowsAtOnceScoreMoreAndTheRowsAboveFallByTwo()
+    {
+        ToGamePlay(1);
+        Play("wait 3.3");
+        Fill(0, 0, 1, 2, 3, 6, 7, 8, 9);
+        Fill(1, 0, 1, 2, 3, 6, 7, 8, 9);
+        Fill(2, 9);
+        Play("touch BtnDown Began", "wait 0.5");
+        Assert.True(Settled(9, 0) && !Settled(9, 2) && !Settled(0, 0));
+        Assert.Equal(300, GameController.gc.score);
+        Assert.True(Find("ScoreShow (2)(Clone)").activeSelf);
+    }
+
+    [Fact]
+    public void ClearingOnConsecutiveLandingsAddsAComboBonus()
+    {
+        ToGamePlay(1);
+        Play("wait 3.4");
+        Managers.Spawner.numberBlock = 1;
+        Fill(0, 0, 1, 2, 3, 6, 7, 8, 9);
+        Fill(1, 0, 1, 2, 3, 6, 7, 8, 9);
+        Fill(2, 0, 1, 2, 3, 6, 7, 8, 9);
+        Play("touch BtnDown Began", "wait 0.5");
+        Assert.Equal(1, Managers.Grid.comboNumber);
+        Play("touch BtnDown Began", "wait 0.5");
+        Assert.Equal(2, Managers.Grid.comboNumber);
+        Assert.Equal(300 + 100 + 2 * 50, GameController.gc.score);
+        Assert.Equal("Combo X2", Find<Text>("ComboShow(Clone)").text);
+    }
+
+    [Fact]
+    public void PassingAScoreThresholdPlaysLevelUpAndSpeedsTheFall()
+    {
+        ToGamePlay(0);
+        GameController.gc.score = 450;
+        Play("wait 3.3");
+        Fill(0, 0, 1, 2, 7, 8, 9);
+        Play("touch BtnDown Began", "wait 0.5");
+        Assert.Contains("[audio] soundSource2 plays levelUp", Out);
+        Assert.Equal("2", Find<Text>("txtLevel").text);
+        var cells = Cells(Shape);
+        Play("wait 0.95");
+        Assert.Equal(cells.Select(c => c - 1), Cells(Shape));
+    }
+
+    [Fact]
+    public void CameraClearsTheBannerAndTheSmallComponentsDoTheirWork()
+    {
+        ToGamePlay();
+        Assert.Equal(5.3f, Find("FixPossitionCam").transform.position.y);
+        ZALDATO.ZALDATOData.isShowBannerBottom = false;
+        Play("press FixPossitionCam SetPosCam");
+        Assert.Equal(7.5f, Find("FixPossitionCam").transform.position.y);
+        Engine.AddScene("Lab", () =>
+        {
+            new GameObject("laser", typeof(LineRenderer), typeof(LaserControl)).transform.position = new Vector3(2, 1, 0);
+            new GameObject("wall", typeof(BoxCollider2D)).transform.position = new Vector3(2, 6, 0);
+            new GameObject("eye", typeof(LockAtCt)).GetComponent<LockAtCt>().target = new GameObject("target").transform;
+            Find("target").transform.position = new Vector3(1, 2, 2);
+            new GameObject("popup", typeof(OffObject)).GetComponent<OffObject>().timerOff = 0.5f;
+        });
+        Play("scene Lab", "wait 0.4");
+        var line = Find<LineRenderer>("laser").positions;
+        Assert.Equal((2f, 1f, 2f, 5.5f), (line[0].x, line[0].y, line[1].x, line[1].y));
+        var facing = Find("eye").transform.rotation * Vector3.forward;
+        Assert.Equal(new[] { 1 / 3f, 2 / 3f, 2 / 3f }, new[] { facing.x, facing.y, facing.z }, (a, b) => System.Math.Abs(a - b) < 1e-4);
+        Assert.True(Find("popup").activeSelf);
+        Play("deactivate wall", "wait 0.2");
+        Assert.Equal((2f, 501f), (line[1].x, line[1].y));
+        Assert.False(Find("popup").activeSelf);
     }
 }

@@ -23,6 +23,7 @@ public abstract class World : IDisposable
         ZALDATOData.isConfigLoaded = false;
         ZALDATOData.indexBanner = 1;
         ZALDATOData.indexInter = 0;
+        ZALDATOData.timeInterstitialDelay = 10;
         Script.Start();
     }
 
