@@ -94,8 +94,12 @@ public static class Script
         var method = type.GetMethods().First(m => m.IsStatic && m.Name == target.Substring(dot + 1) && m.GetParameters().Length >= args.Length
             && m.GetParameters().Skip(args.Length).All(p => p.IsOptional));
         var values = method.GetParameters().Select((p, i) => i < args.Length ? Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture) : Type.Missing).ToArray();
-        var result = method.Invoke(null, values);
-        if (method.ReturnType != typeof(void)) Console.WriteLine("=> " + result);
+        try
+        {
+            var result = method.Invoke(null, values);
+            if (method.ReturnType != typeof(void)) Console.WriteLine("=> " + result);
+        }
+        catch (System.Reflection.TargetInvocationException e) { Console.WriteLine("[exception] " + e.InnerException.GetType().Name + ": " + e.InnerException.Message); }
     }
 
     // The scene's name, each active object's UI texts, and in GamePlay the board (# settled, @ falling).
