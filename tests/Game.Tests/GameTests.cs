@@ -33,6 +33,8 @@ public class GameTests : World
         Play("press MenuManager ButtonRate", "key Escape", "press MenuManager ButtonRate", "press MenuManager ButtonRateLink");
         Assert.False(Find("ratePanel").activeSelf);
         Assert.Contains("[OpenURL] https://play.google.com/store/apps/details?id=com.tetris.orange.classic.games", Out);
+        Play("press MenuManager ShowMoreGame");
+        Assert.Equal("More games shown", ZALDATO.ZALDATOKeyID.textDisplay);
         Play("scene Menu", "wait 0.1");
         Assert.Equal(0, Managers.Audio.soundSource2.volume);
         Assert.Equal(0, Managers.Audio.musicSource.volume);
