@@ -115,7 +115,6 @@ namespace UnityEngine
                     WaitForSeconds w => !endOfFrame && Time.time + 1e-4f >= co.since + w.seconds,
                     WWW w => !endOfFrame && w.isDone,
                     AsyncOperation a => !endOfFrame && a.isDone,
-                    Coroutine c => !endOfFrame && c.done,
                     _ => !endOfFrame
                 };
                 if (ready) Step(co);
