@@ -132,14 +132,7 @@ namespace ZALDATO
         /// </summary>
         public void ShowMoreGame()
         {
-            if (ZALDATOData.lstMoreGame == null || ZALDATOData.lstMoreGame.Count == 0)
-            {
-                LoadFail(AD_TYPE.MOREGAME, "More games not loaded");
-                return;
-            }
-            gCanvasMoreGame.SetActive(true);
-            gCanvasMoreGame.transform.GetChild(1).gameObject.SetActive(true);
-            Display("More games shown");
+            ShowOnCanvas(ZALDATOData.lstMoreGame, AD_TYPE.MOREGAME, "More games", 1);
         }
 
         /// <summary>
@@ -147,15 +140,26 @@ namespace ZALDATO
         /// </summary>
         public void ShowMyInterstitial()
         {
-            if (ZALDATOData.lstInter == null || ZALDATOData.lstInter.Count == 0)
+            ShowOnCanvas(ZALDATOData.lstInter, AD_TYPE.INTERSTITIAL, "House interstitial", 2, 3);
+        }
+
+        /// <summary>
+        /// Shows the canvas with the given children when the ad's list has an item, else reports
+        /// the load failure.
+        /// </summary>
+        void ShowOnCanvas(List<GameItem> list, AD_TYPE type, string ad, params int[] children)
+        {
+            if (list == null || list.Count == 0)
             {
-                LoadFail(AD_TYPE.INTERSTITIAL, "House interstitial not loaded");
+                LoadFail(type, ad + " not loaded");
                 return;
             }
             gCanvasMoreGame.SetActive(true);
-            gCanvasMoreGame.transform.GetChild(2).gameObject.SetActive(true);
-            gCanvasMoreGame.transform.GetChild(3).gameObject.SetActive(true);
-            Display("House interstitial shown");
+            foreach (int child in children)
+            {
+                gCanvasMoreGame.transform.GetChild(child).gameObject.SetActive(true);
+            }
+            Display(ad + " shown");
         }
 
         /// <summary>

@@ -141,14 +141,17 @@ namespace UnityEngine
             {
                 if (act && !b.awoken) { b.awoken = true; Call(b, "Awake"); }
                 if (act && b.on && !b.live && go.activeInHierarchy) { b.live = true; Call(b, "OnEnable"); }
-                if ((!act || !b.on) && b.live) { b.live = false; Stop(b); Call(b, "OnDisable"); }
+                if ((!act || !b.on) && b.live) Disable(b);
             }
             if (children) foreach (var c in go.transform.children.ToArray()) Activate(c.gameObject);
         }
 
-        static void Stop(MonoBehaviour b)
+        // OnDisable, and the behaviour's coroutines stop.
+        static void Disable(MonoBehaviour b)
         {
+            b.live = false;
             foreach (var co in coroutines) if (co.owner == (object)b) co.done = true;
+            Call(b, "OnDisable");
         }
 
         static void Kill(Object o)
@@ -159,7 +162,7 @@ namespace UnityEngine
                 foreach (var c in go.transform.children.ToArray()) Kill(c.gameObject);
                 foreach (var b in go.components.OfType<MonoBehaviour>())
                 {
-                    if (b.live) { b.live = false; Stop(b); Call(b, "OnDisable"); }
+                    if (b.live) Disable(b);
                     if (b.awoken) Call(b, "OnDestroy");
                     b.destroyed = true;
                 }
@@ -168,7 +171,7 @@ namespace UnityEngine
             }
             else if (o is Component c)
             {
-                if (c is MonoBehaviour b && b.live) { b.live = false; Stop(b); Call(b, "OnDisable"); }
+                if (c is MonoBehaviour b && b.live) Disable(b);
                 c.gameObject.components.Remove(c);
             }
             o.destroyed = true;
