@@ -22,8 +22,11 @@ public class BtnLeft : MonoBehaviour {
 	}
     public void OnTouchDown()
     {
-        // Assumes a current shape exists and has no null check.
-        Managers.Game.currentShape.movementController.MoveHorizontal(Vector2.left);
+        // The current shape is null between pieces.
+        if (Managers.Game.currentShape != null)
+        {
+            Managers.Game.currentShape.movementController.MoveHorizontal(Vector2.left);
+        }
         gameObject.GetComponent<UnityEngine.UI.Image>().sprite = spOff;
         imaIc.sprite = spIcOff;
     }
@@ -37,7 +40,10 @@ public class BtnLeft : MonoBehaviour {
         else
         {
             print("<color=blue> LeftArrow </color>");
-            Managers.Game.currentShape.movementController.MoveHorizontal(Vector2.left);
+            if (Managers.Game.currentShape != null)
+            {
+                Managers.Game.currentShape.movementController.MoveHorizontal(Vector2.left);
+            }
             // Repeat interval once held; release or exit restores the initial 0.2 second delay.
             timerCool = 3E-02f;
         }

@@ -22,8 +22,11 @@ public class BtnRight : MonoBehaviour {
 	}
     public void OnTouchDown()
     {
-        // Assumes a current shape exists and has no null check.
-        Managers.Game.currentShape.movementController.MoveHorizontal(Vector2.right);
+        // The current shape is null between pieces.
+        if (Managers.Game.currentShape != null)
+        {
+            Managers.Game.currentShape.movementController.MoveHorizontal(Vector2.right);
+        }
         gameObject.GetComponent<UnityEngine.UI.Image>().sprite = spOff;
         imaIc.sprite = spIcOff;
     }
@@ -37,7 +40,10 @@ public class BtnRight : MonoBehaviour {
         else
         {
             print("<color=blue> RightArrow </color>");
-            Managers.Game.currentShape.movementController.MoveHorizontal(Vector2.right);
+            if (Managers.Game.currentShape != null)
+            {
+                Managers.Game.currentShape.movementController.MoveHorizontal(Vector2.right);
+            }
             // Repeat interval once held; release or exit restores the initial 0.2 second delay.
             timerCool = 3E-02f;
         }

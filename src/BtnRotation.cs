@@ -24,7 +24,11 @@ public class BtnRotation : MonoBehaviour {
         imaIc.sprite = spIcOff;
         // Sets the shared input cooldown to half a second before rotating.
         Managers.Input.timerCool = 0.5f;
-        Managers.Game.currentShape.movementController.RotateClockWise(false);
+        // The current shape is null between pieces.
+        if (Managers.Game.currentShape != null)
+        {
+            Managers.Game.currentShape.movementController.RotateClockWise(false);
+        }
     }
     public void OnTouchUp()
     {

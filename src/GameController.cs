@@ -81,8 +81,10 @@ public class GameController : MonoBehaviour {
         // The short wait after hiding the countdown comes before play starts.
         yield return new WaitForSeconds(0.2f);
         Managers.Game.SetState(typeof(GamePlayState));
-        // Unlike Start, this call does not check THIS for null.
-        ZALDATO.ZALDATOScripts.THIS.ShowBanner();
+        if (ZALDATO.ZALDATOScripts.THIS != null)
+        {
+            ZALDATO.ZALDATOScripts.THIS.ShowBanner();
+        }
 
     }
     public void CheckSoundandMusic()

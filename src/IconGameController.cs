@@ -40,12 +40,12 @@ public class IconGameController : MonoBehaviour {
         }
     }
 	IEnumerator Start () {
-        // Yielding a bool only waits one frame; it does not wait for the icon list to load.
-        yield return ZALDATOData.lstIcon.Count > 0;
+        // Waits, a frame at a time, until the kit has loaded the icon list.
+        while (ZALDATOData.lstIcon == null || ZALDATOData.lstIcon.Count == 0) yield return null;
 
         dp_.adIds = dp_.adIds??new List<int>();
-        // Slots beyond the list length wrap around, allowing up to three times the list length;
-        // for example, with 2 icons, slot 3 uses index 1 and slot 5 uses index 1.
+        // Slots beyond the list length wrap around, any number of times; for example, with 2
+        // icons, slot 3 uses index 1 and slot 6 uses index 0.
         for (int i = 0; i < icons.Length; i++)
         {
             if (i <= ZALDATOData.lstIcon.Count - 1)
@@ -60,7 +60,7 @@ public class IconGameController : MonoBehaviour {
                 }
                 else
                 {
-                    icons[i].GetComponent<ZALDATO.GameItem>().indexIcon = i - ZALDATOData.lstIcon.Count - ZALDATOData.lstIcon.Count;
+                    icons[i].GetComponent<ZALDATO.GameItem>().indexIcon = i % ZALDATOData.lstIcon.Count;
                 }
             }
             // Enabling the slot runs its OnEnable load, so the id and URL set just after it must

@@ -158,7 +158,10 @@ public class MenuManager : MonoBehaviour {
     }
     public void ShowMoreGame()
     {
-        ZALDATOScripts.THIS.ShowMoreGame();
+        if (ZALDATOScripts.THIS != null)
+        {
+            ZALDATOScripts.THIS.ShowMoreGame();
+        }
 
     }
 }

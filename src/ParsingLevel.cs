@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using SimpleJSON;
+using System.Globalization;
 
 /// <summary>
 /// Loads level time limits and score thresholds from the app config into static tables that other
@@ -36,14 +37,14 @@ public class ParsingLevel : MonoBehaviour
             {
                 SubLevel sublevel = new SubLevel();
                 sublevel.level = (i + 1);
-                sublevel.value_ = float.Parse((string)node["levels"]["time"]["level" + (i + 1)]);
+                sublevel.value_ = float.Parse((string)node["levels"]["time"]["level" + (i + 1)], CultureInfo.InvariantCulture);
                 dicTime.Add(sublevel.level, sublevel.value_);
             }
             for (int i = 0; i < node["levels"]["Score"].Count; i++)
             {
                 SubLevel sublevel = new SubLevel();
                 sublevel.level = (i + 1);
-                sublevel.value_ = float.Parse((string)node["levels"]["Score"]["level" + (i + 1)]);
+                sublevel.value_ = float.Parse((string)node["levels"]["Score"]["level" + (i + 1)], CultureInfo.InvariantCulture);
                 // Score thresholds are parsed as floats and then truncated to int, e.g. "1500.7"
                 // becomes 1500.
                 dicScore.Add(sublevel.level, (int)sublevel.value_);
@@ -62,14 +63,14 @@ public class ParsingLevel : MonoBehaviour
             {
                 SubLevel sublevel = new SubLevel();
                 sublevel.level = (i + 1);
-                sublevel.value_ = float.Parse((string)node["levels"]["time"]["level" + (i + 1)]);
+                sublevel.value_ = float.Parse((string)node["levels"]["time"]["level" + (i + 1)], CultureInfo.InvariantCulture);
                 dicTime.Add(sublevel.level, sublevel.value_);
             }
             for (int i = 0; i < node["levels"]["Score"].Count; i++)
             {
                 SubLevel sublevel = new SubLevel();
                 sublevel.level = (i + 1);
-                sublevel.value_ = float.Parse((string)node["levels"]["Score"]["level" + (i + 1)]);
+                sublevel.value_ = float.Parse((string)node["levels"]["Score"]["level" + (i + 1)], CultureInfo.InvariantCulture);
                 dicScore.Add(sublevel.level, (int)sublevel.value_);
             }
             Debug.Log("Score lv1: " + dicScore[1] + " vs time lv5: " + dicTime[4] + "adsPos: " + isBannerUp);

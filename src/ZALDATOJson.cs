@@ -30,7 +30,7 @@ public class ZALDATOJson : MonoBehaviour
         {
             if (input[i].Contains(compare))
             {
-                result = input[i].Split(new char[] { '=' })[1];
+                result = input[i].Split(new char[] { '=' }, 2)[1];
             }
         }
         return result;

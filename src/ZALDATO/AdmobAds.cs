@@ -75,6 +75,7 @@ namespace ZALDATO{
 		void HandleInterstitialClosed(object sender, EventArgs args)
 		{
 			print("HandleInterstitialClosed event received");
+			interstitial.Destroy();
 			Requestinterestitial();
 		}
 
@@ -96,6 +97,13 @@ namespace ZALDATO{
 			AdRequest request = new AdRequest.Builder().Build();
 			rewardBasedVideo.LoadAd(request, adUnitId);
 			rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
+			// Each video plays once, so closing it loads the next one.
+			rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed;
+		}
+
+		void HandleRewardBasedVideoClosed(object sender, EventArgs args)
+		{
+			rewardBasedVideo.LoadAd(new AdRequest.Builder().Build(), videoId);
 		}
 
 		public void CallShowVideo(){

@@ -58,9 +58,10 @@ namespace ZALDATO{
 				WWW www_ = new WWW (FBLogin.FriendHightScore.lstPlayerScore [i].url);
 				yield return www_;
 
-				// Crops the bottom-left 80x80 pixels; an avatar smaller than that gives an invalid
-				// rect.
-				Sprite spr = Sprite.Create (www_.texture, new Rect (0f, 0f, 80, 80), new Vector2 (0.5f, 0.5f), 100f);
+				// The whole avatar, whatever its size; a failed download gives the 8x8 placeholder.
+				Texture2D tex = www_.texture;
+				www_.Dispose ();
+				Sprite spr = Sprite.Create (tex, new Rect (0f, 0f, tex.width, tex.height), new Vector2 (0.5f, 0.5f), 100f);
 				gFB.transform.GetChild(0).GetComponent<Image>().sprite = spr;
 
 				gFB.SetActive (true);
@@ -107,8 +108,10 @@ namespace ZALDATO{
 
 				WWW www_ = new WWW (FBLogin.FriendHightScore.lstPlayerScore [i].url);
 				yield return www_;
-				Debug.LogError ("WIDTH: " + www_.texture.width + ", HEIGHT: "+www_.texture.height);
-				Sprite spr = Sprite.Create (www_.texture, new Rect (0f, 0f, 80, 80), new Vector2 (0.5f, 0.5f), 100f);
+				Texture2D tex = www_.texture;
+				www_.Dispose ();
+				Debug.LogError ("WIDTH: " + tex.width + ", HEIGHT: "+tex.height);
+				Sprite spr = Sprite.Create (tex, new Rect (0f, 0f, tex.width, tex.height), new Vector2 (0.5f, 0.5f), 100f);
 				// Expects a SpriteRenderer on child 0, unlike Start, which expects an Image.
 				gFB.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = spr;
 

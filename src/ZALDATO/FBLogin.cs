@@ -57,7 +57,7 @@ namespace ZALDATO
         {
             Dictionary<string, string> dicHeader = new Dictionary<string, string>();
             dicHeader.Add("pn", ZALDATOData.GamePackage);
-            dicHeader.Add("d", "deviceId");
+            dicHeader.Add("d", ZALDATOData.deviceID);
             dicHeader.Add("Content-Type", "application/json");
 
             FBPost fbPost = new FBPost();
@@ -382,19 +382,27 @@ namespace ZALDATO
 
                     // Call Show LeaderBoard
                     CallShowLeaderBoardFB();
-
+                    if (callback != null)
+                    {
+                        callback();
+                    }
                 },
                 scoreData);
             }
             else
             {
                 // The prompt's callback runs whatever the outcome, so permission is checked again.
-                // Posting is retried once, only if it was granted, and it never prompts in a loop.
+                // Posting is retried once, only if it was granted, and it never prompts in a loop;
+                // when it is refused, the caller's callback runs at once.
                 GetInstace().PromptForPublish(() =>
                 {
                     if (HavePublishActions)
                     {
-                        PostScore(score);
+                        PostScore(score, callback);
+                    }
+                    else if (callback != null)
+                    {
+                        callback();
                     }
                 });
             }

@@ -29,6 +29,10 @@ namespace ZALDATO
         int indexID;
         int max;
         /// <summary>
+        /// The texture of the image this slot loaded last; the next load destroys it.
+        /// </summary>
+        Texture2D loadedTexture;
+        /// <summary>
         /// Checks connectivity with a plain request first; if it fails the slot hides itself
         /// instead of showing an empty image.
         /// </summary>
@@ -52,11 +56,14 @@ namespace ZALDATO
 
                     WWW www1 = new WWW(imageUrl);
                     yield return www1;
+                    Destroy(loadedTexture);
+                    loadedTexture = www1.texture;
+                    www1.Dispose();
                     // Textures of 8 pixels or less on a side are treated as a failed download and
                     // the slot is hidden.
-                    if (www1.texture.width > 8 && www1.texture.height > 8)
+                    if (loadedTexture.width > 8 && loadedTexture.height > 8)
                     {
-                        Sprite sp = Sprite.Create(www1.texture, new Rect(0, 0, www1.texture.width, www1.texture.height), new Vector2(.5f, .5f), 100);
+                        Sprite sp = Sprite.Create(loadedTexture, new Rect(0, 0, loadedTexture.width, loadedTexture.height), new Vector2(.5f, .5f), 100);
                         gameObject.GetComponent<Image>().sprite = sp;
                         Color color = gameObject.GetComponent<Image>().color;
                         // Forces full alpha so an icon that starts transparent only appears once
@@ -85,7 +92,10 @@ namespace ZALDATO
                     ZALDATOData.timeInterstitialDelay = duration;
                     WWW www1 = new WWW(imageUrl);
                     yield return www1;
-                    Sprite sp = Sprite.Create(www1.texture, new Rect(0, 0, www1.texture.width, www1.texture.height), new Vector2(.5f, .5f), 100);
+                    Destroy(loadedTexture);
+                    loadedTexture = www1.texture;
+                    www1.Dispose();
+                    Sprite sp = Sprite.Create(loadedTexture, new Rect(0, 0, loadedTexture.width, loadedTexture.height), new Vector2(.5f, .5f), 100);
                     gameObject.GetComponent<Image>().sprite = sp;
                 }
 
@@ -99,7 +109,10 @@ namespace ZALDATO
                     duration = ZALDATOData.lstBanner[ZALDATOData.indexBanner].duration;
                     WWW www1 = new WWW(imageUrl);
                     yield return www1;
-                    Sprite sp = Sprite.Create(www1.texture, new Rect(0, 0, www1.texture.width, www1.texture.height), new Vector2(.5f, .5f));
+                    Destroy(loadedTexture);
+                    loadedTexture = www1.texture;
+                    www1.Dispose();
+                    Sprite sp = Sprite.Create(loadedTexture, new Rect(0, 0, loadedTexture.width, loadedTexture.height), new Vector2(.5f, .5f));
                     gameObject.GetComponent<Image>().sprite = sp;
 
                 }
@@ -110,7 +123,10 @@ namespace ZALDATO
                     transform.GetChild(2).gameObject.GetComponent<Text>().text = title;
                     WWW www1 = new WWW(imageUrl);
                     yield return www1;
-                    Sprite sp = Sprite.Create(www1.texture, new Rect(0, 0, www1.texture.width, www1.texture.height), new Vector2(.5f, .5f), 100);
+                    Destroy(loadedTexture);
+                    loadedTexture = www1.texture;
+                    www1.Dispose();
+                    Sprite sp = Sprite.Create(loadedTexture, new Rect(0, 0, loadedTexture.width, loadedTexture.height), new Vector2(.5f, .5f), 100);
                     transform.GetChild(0).gameObject.GetComponent<Image>().sprite = sp;
                     // The id is recorded only after the image loads, so the more-games impression
                     // lists only items that finished loading.

@@ -131,6 +131,7 @@ namespace ZALDATO
             tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
             tex.Apply();
             byte[] screenshot = tex.EncodeToPNG();
+            Destroy(tex);
 
             var wwwForm = new WWWForm();
             wwwForm.AddBinaryData("image", screenshot, "Screenshot.png");
@@ -170,6 +171,12 @@ namespace ZALDATO
             {
                 Debug.Log("Interstitial ad clicked.");
             });
+            // Each interstitial shows once, so closing it disposes it and loads a fresh one.
+            this.interstitialAd.InterstitialAdDidClose = (delegate ()
+            {
+                this.interstitialAd.Dispose();
+                LoadInterstitial();
+            });
 
             // Initiate the request to load the ad.
             this.interstitialAd.LoadAd();
@@ -181,8 +188,8 @@ namespace ZALDATO
             if (this.isLoaded)
             {
                 this.interstitialAd.Show();
-                // A loaded ad is shown once; later calls log an error until another load
-                // completes.
+                // A loaded ad is shown once; later calls log an error until the load that its
+                // close starts completes.
                 this.isLoaded = false;
             }
             else

@@ -60,13 +60,12 @@ namespace ZALDATO
             GetComponent<RectTransform>().sizeDelta = new Vector2(width, height);
             if (!ZALDATOData.isShowBannerBottom)
             {
-                // Positions use the unclamped height y, so half of the original height sets the
-                // offset from the edge.
-                GetComponent<RectTransform>().position = new Vector3(GetComponent<RectTransform>().position.x, Screen.height - y / 2, GetComponent<RectTransform>().position.z);
+                // Half of the clamped height sets the offset from the edge.
+                GetComponent<RectTransform>().position = new Vector3(GetComponent<RectTransform>().position.x, Screen.height - height / 2, GetComponent<RectTransform>().position.z);
             }
             else
             {
-                GetComponent<RectTransform>().position = new Vector3(GetComponent<RectTransform>().position.x, y / 2, GetComponent<RectTransform>().position.z);
+                GetComponent<RectTransform>().position = new Vector3(GetComponent<RectTransform>().position.x, height / 2, GetComponent<RectTransform>().position.z);
             }
         }
     }

@@ -15,17 +15,17 @@ namespace ZALDATO{
 
 		public static string zaldatoURL = "http://sdk.adserver.example";
 		/// <summary>
-		/// Endpoints are built once at type load; changing gameID later does not rebuild them.
+		/// Endpoints are built on each read, so they follow the gameID that ZALDATOInitAds sets.
 		/// </summary>
-		public static string zaldatoGetAdsConfig = zaldatoURL + "/api/v2/apps/" + gameID + "/configs";
-		public static string zaldatoGetAds = zaldatoURL + "/api/v2/apps/" + gameID + "/ads";
-		public static string zaldatoPostImpression 	= zaldatoURL + "/api/v2/apps/" + gameID + "/ads/impression";
-		public static string zaldatoPostClick 		= zaldatoURL + "/api/v2/apps/" + gameID + "/ads/click";
+		public static string zaldatoGetAdsConfig => zaldatoURL + "/api/v2/apps/" + gameID + "/configs";
+		public static string zaldatoGetAds => zaldatoURL + "/api/v2/apps/" + gameID + "/ads";
+		public static string zaldatoPostImpression 	=> zaldatoURL + "/api/v2/apps/" + gameID + "/ads/impression";
+		public static string zaldatoPostClick 		=> zaldatoURL + "/api/v2/apps/" + gameID + "/ads/click";
 		/// <summary>
 		/// Ends with a slash so the caller appends the rest of the path.
 		/// </summary>
-		public static string zaldatoPostAction 		= zaldatoURL + "/api/v2/apps/" + gameID + "/ads/";
-		public static string zaldatoPostAppIntall 	= zaldatoURL + "/api/v2/apps/" + gameID + "/installs";
+		public static string zaldatoPostAction 		=> zaldatoURL + "/api/v2/apps/" + gameID + "/ads/";
+		public static string zaldatoPostAppIntall 	=> zaldatoURL + "/api/v2/apps/" + gameID + "/installs";
 
 		public static int timeInterstitialDelay = 10;
 		public static int indexInter = 0;
@@ -163,7 +163,7 @@ namespace ZALDATO{
 			for (int i = 0; i < input.Length; i++)
 			{
 				if (input[i].Contains(compare)) {
-					reValue = input [i].Split (new char[]{ '=' })[1];
+					reValue = input [i].Split (new char[]{ '=' }, 2)[1];
 				}
 			}
 			return reValue;

@@ -1,5 +1,6 @@
 // Plain stand-in for Facebook's Audience Network ad service: a banner view and an interstitial
-// that load when asked, print when shown and raise the delegates the caller set.
+// that load when asked, print when shown and raise the delegates the caller set; a shown
+// interstitial closes on the next frame.
 using System;
 using UnityEngine;
 
@@ -32,7 +33,7 @@ namespace AudienceNetwork
     public class InterstitialAd
     {
         readonly string placementId;
-        public Action InterstitialAdDidLoad, InterstitialAdWillLogImpression, InterstitialAdDidClick;
+        public Action InterstitialAdDidLoad, InterstitialAdWillLogImpression, InterstitialAdDidClick, InterstitialAdDidClose;
         public Action<string> InterstitialAdDidFailWithError;
         public InterstitialAd(string placementId) { this.placementId = placementId; }
         public void Register(GameObject owner) { }
@@ -42,6 +43,7 @@ namespace AudienceNetwork
         {
             Console.WriteLine("[audience] interstitial " + placementId + " shown");
             InterstitialAdWillLogImpression?.Invoke();
+            Engine.tickers.Add(() => { InterstitialAdDidClose?.Invoke(); return false; });
             return true;
         }
 

@@ -35,6 +35,7 @@ namespace GoogleMobileAds.Api
         public InterstitialAd(string adUnitId) { }
         public void LoadAd(AdRequest request) => loaded = true;
         public bool IsLoaded() => loaded;
+        public void Destroy() => loaded = false;
 
         public void Show()
         {
@@ -57,6 +58,7 @@ namespace GoogleMobileAds.Api
         public static RewardBasedVideoAd Instance => instance ??= new RewardBasedVideoAd();
         bool loaded;
         public event EventHandler<Reward> OnAdRewarded;
+        public event EventHandler<EventArgs> OnAdClosed;
         public void LoadAd(AdRequest request, string adUnitId) => loaded = true;
         public bool IsLoaded() => loaded;
 
@@ -66,6 +68,7 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Console.WriteLine("[admob] rewarded video shown");
             OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 10 });
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
 }

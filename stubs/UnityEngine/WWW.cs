@@ -7,7 +7,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : IDisposable
     {
         public static HttpMessageHandler handler;
         public static bool offline;
@@ -48,6 +48,9 @@ namespace UnityEngine
                 return png ? new Texture2D(BigEndian(16), BigEndian(20)) : new Texture2D(8, 8);
             }
         }
+
+        // Releases the download; its bytes are gone after it.
+        public void Dispose() => bytes = new byte[0];
 
         int BigEndian(int at) => bytes[at] << 24 | bytes[at + 1] << 16 | bytes[at + 2] << 8 | bytes[at + 3];
     }

@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -10,7 +11,10 @@ public class GameTests : World
     [Fact]
     public void SplashFillsItsSliderAndOpensTheMenuAfterEightSeconds()
     {
-        Play("wait 7.9");
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { Play("wait 7.9"); }
+        finally { CultureInfo.CurrentCulture = culture; }
         Assert.Equal(7.9f, Find<Slider>("loadingSlider").value, 1);
         Assert.Equal("Loading", Application.loadedLevelName);
         Play("wait 0.2");

@@ -11,8 +11,11 @@ public class KitTests : World
     [Fact]
     public void KitStartLoadsTheAdListsAndTheDeviceId()
     {
+        Play("scene Loading");
+        Find<ZALDATOInitAds>("ZALDATOInitAds").GameID = "92";
         Play("platform Android", "wait 0.2");
         Assert.NotNull(ZALDATOScripts.THIS);
+        Assert.Equal("http://sdk.adserver.example/api/v2/apps/92/ads", ZALDATOData.zaldatoGetAds);
         Assert.Equal(new[] { 201, 202 }, ZALDATOData.lstBanner.Select(i => i.id));
         Assert.Equal(new[] { 401, 402 }, ZALDATOData.lstInter.Select(i => i.id));
         Assert.Equal(new[] { 1601, 1602 }, ZALDATOData.lstIcon.Select(i => i.id));
@@ -64,19 +67,26 @@ public class KitTests : World
     [Fact]
     public void NetworkAdsReportLoadFailuresAndPayBonuses()
     {
-        Play("scene Demo", "wait 0.1");
+        Play("scene Demo");
         var events = new List<string>();
         ZALDATOScripts.THIS.OnZALDATOAdsLoadFailHandler += (type, mess) => events.Add(type + ": " + mess);
         ZALDATOScripts.THIS.OnZALDATOBonusHandler += () => events.Add("bonus");
-        AdmobAds.instance_.interstitial = new GoogleMobileAds.Api.InterstitialAd("unloaded");
-        ZALDATOScripts.THIS.ShowInterstitial();
-        Assert.Contains("[audience] interstitial FB_INTERSTITIAL_PLACEMENT_ID shown", Out);
-        ZALDATOScripts.THIS.ShowVideoReward();
-        Assert.Equal("Bonus paid", ZALDATOKeyID.textDisplay);
+        // Before the ads start, no video is loaded.
         ZALDATOScripts.THIS.ShowVideoReward();
         Assert.Equal("Admob video not loaded", ZALDATOKeyID.textDisplay);
+        Play("wait 0.1");
+        AdmobAds.instance_.interstitial = new GoogleMobileAds.Api.InterstitialAd("unloaded");
+        ZALDATOScripts.THIS.ShowInterstitial();
+        Play("wait 0.02");
+        ZALDATOScripts.THIS.ShowInterstitial();
+        Assert.Equal(2, Out.Split("[audience] interstitial FB_INTERSTITIAL_PLACEMENT_ID shown").Length - 1);
+        ZALDATOScripts.THIS.ShowVideoReward();
+        ZALDATOScripts.THIS.ShowVideoReward();
+        Assert.Equal(2, Out.Split("[admob] rewarded video shown").Length - 1);
+        Assert.Equal("Bonus paid", ZALDATOKeyID.textDisplay);
         ZALDATOScripts.THIS.ShowUnityVideo();
-        Assert.Equal(new[] { "INTERSTITIAL: Admob interstitial not loaded", "bonus", "VIDEO: Admob video not loaded", "bonus" }, events);
+        Assert.Equal(new[] { "VIDEO: Admob video not loaded", "INTERSTITIAL: Admob interstitial not loaded",
+            "INTERSTITIAL: Admob interstitial not loaded", "bonus", "bonus", "bonus" }, events);
         Assert.Contains("User rewarded with: 10 ---- coins", AdmobAds.instance_.txtDisplay.text);
     }
 
@@ -91,26 +101,39 @@ public class KitTests : World
         var banner = (RectTransform)Find("gBanner").transform;
         Assert.Equal((728f, 90f, 45f), (banner.sizeDelta.x, banner.sizeDelta.y, banner.position.y));
         Assert.Equal(202, banner.GetComponent<GameItem>().id);
+        // A slot shown again loads anew and destroys the texture of its last load.
+        var shown = banner.GetComponent<Image>().sprite.texture;
+        Play("choose DemoEx 13", "choose DemoEx 12", "wait 0.1");
+        Assert.True(shown == null && banner.GetComponent<Image>().sprite.texture != null);
         Play("choose DemoEx 14", "wait 0.1");
-        Assert.Equal(1280, Find<Image>("GameItem").sprite.texture.height);
+        var house = Find<Image>("GameItem").sprite.texture;
+        Assert.Equal(1280, house.height);
         Assert.True(Find("closeButton").activeSelf);
         Play("press GameItem OpenURL", "press CanvasMoreGame CloseInterstitial");
         Assert.Contains("[adserver] click {\"adIds\":[401]} pn=com.example.blocks", Out);
         Assert.Contains("[OpenURL] https://play.example/store/apps/details?id=com.example.game401", Out);
         Assert.False(Find("CanvasMoreGame").activeSelf);
+        Play("choose DemoEx 14", "wait 0.1");
+        Assert.True(house == null && Find<Image>("GameItem").sprite.texture != null);
     }
 
     [Fact]
     public void IconSlotsWrapPastTheListWithOneImpression()
     {
-        Play("scene Loading", "wait 0.1", "scene Menu");
+        // The menu's icons start before the kit has loaded the icon list.
+        Play("scene Loading", "wait 0.02", "scene Menu");
         var icons = Find<IconGameController>("IconGameController");
-        icons.icons = icons.icons.Append(Object.Instantiate(icons.icons[0])).ToArray();
-        Play("wait 0.1");
-        Assert.Equal(new[] { 0, 1, 0, 1 }, icons.icons.Select(i => i.GetComponent<GameItem>().indexIcon));
+        icons.icons = icons.icons.Concat(Enumerable.Range(0, 4).Select(i => Object.Instantiate(icons.icons[0]))).ToArray();
+        Play("wait 0.2");
+        Assert.Equal(new[] { 0, 1, 0, 1, 0, 1, 0 }, icons.icons.Select(i => i.GetComponent<GameItem>().indexIcon));
         Assert.All(icons.icons, i => Assert.Equal(128, i.GetComponent<Image>().sprite.texture.width));
         Assert.Single(Out.Split("[adserver] impression").Skip(1));
-        Assert.Contains("[adserver] impression {\"adIds\":[1601,1602,1601,1602]}", Out);
+        Assert.Contains("[adserver] impression {\"adIds\":[1601,1602,1601,1602,1601,1602,1601]}", Out);
+        var shown = icons.icons[0].GetComponent<Image>().sprite.texture;
+        icons.icons[0].SetActive(false);
+        icons.icons[0].SetActive(true);
+        Play("wait 0.1");
+        Assert.True(shown == null && icons.icons[0].GetComponent<Image>().sprite.texture != null);
     }
 
     [Fact]
@@ -133,7 +156,10 @@ public class KitTests : World
     [Fact]
     public void PostedScoreBuildsTheLeaderboardWithMedalsAndAvatars()
     {
-        Play("scene Demo", "wait 0.1", "choose DemoEx 4", "call ZALDATO.FBLogin.PostScore 1500");
+        Play("scene Demo", "wait 0.1", "choose DemoEx 4");
+        int posted = 0;
+        FBLogin.PostScore(1500, () => posted++);
+        Assert.Equal(1, posted);
         Assert.Contains("Granted Permissions: public_profile,user_friends,publish_actions", Out);
         var rows = FBLogin.FriendHightScore.lstPlayerScore;
         Assert.Equal(new[] { "Ben Friend", "Ann Player", "Cat Friend", "Eve Stranger" }, rows.Select(r => r.name));
@@ -144,7 +170,8 @@ public class KitTests : World
         Assert.Equal(new[] { "gold", "silver", "bronze", "plain" }, Enumerable.Range(0, 4).Select(i => board.GetChild(i).GetComponent<Image>().sprite.name));
         Assert.Equal(new[] { false, false, false, true }, Enumerable.Range(0, 4).Select(i => board.GetChild(i).GetChild(3).gameObject.activeSelf));
         Assert.Equal("4", board.GetChild(3).GetChild(3).GetComponent<Text>().text);
-        Assert.NotNull(board.GetChild(0).GetChild(0).GetComponent<Image>().sprite);
+        // Each avatar whole, the failed download's placeholder too.
+        Assert.Equal(new[] { 128f, 120f, 128f, 8f }, Enumerable.Range(0, 4).Select(i => board.GetChild(i).GetChild(0).GetComponent<Image>().sprite.rect.width));
     }
 
     [Fact]
